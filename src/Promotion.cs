@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using Engine;
+
+public class Promotion {
+	public Promotion(Dictionary<string, object> promoConfig, Dictionary<string, object> parentConfig) {
+		List<Modifier> modifiers = 
+			promoConfig.ContainsKey("Modifiers") ? Modifier.ParseModifiers(promoConfig["Modifiers"] as List<object>, parentConfig) : new List<Modifier>();
+		this.Modifiers = modifiers;
+	}
+
+	public Promotion() {
+		Modifiers = new List<Modifier>();
+	}
+
+	public List<Modifier> Modifiers { get; set; }
+}
