@@ -12,6 +12,7 @@ public class PromotionEvent : GameEvent {
 		Promotion = promo;
 		UsesTopBar = usesTopBar;
 		TargetedMachine = targetedMachine;
+		BuyActionPackage = buyActionPackage;
 	}
 
 	public Promotion Promotion { get; set; }
@@ -77,8 +78,10 @@ public class PromotionEvent : GameEvent {
 	public void Schedule() {
 		UserManager.Instance.User.SetResource(Key + "_scheduled",1);
 
-		// Unlike Activate, this adds the key without checking, so repeated calls add it again.
-		UserManager.Instance.User.ScheduledPromotionalEvents.Add(Key);
+		// As in Activate, the key is added only when missing, so repeated calls keep it once.
+		if(!UserManager.Instance.User.ScheduledPromotionalEvents.Contains(Key)) {
+			UserManager.Instance.User.ScheduledPromotionalEvents.Add(Key);
+		}
 		SetTimeBox();
 	}
 
@@ -93,9 +96,9 @@ public class PromotionEvent : GameEvent {
     }
 
     public override DateTime GetNextStartDate() {
-		// Calling .Value requires a stored start date, and SetTimeBox only stores one when both
-		// dates are set.
-		return UserManager.Instance.User.GetDate(Key + "_StartDate").Value;
+		// SetTimeBox only stores a start date when both dates are set. Without one, this answers
+		// DateTime.MinValue, which means unset.
+		return UserManager.Instance.User.GetDate(Key + "_StartDate").GetValueOrDefault();
 	}
 
     public static DateTime? GetStartDateByPromoEventKey(string key)

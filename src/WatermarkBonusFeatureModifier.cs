@@ -281,6 +281,8 @@ using System.Linq;
 							Multiplier = Convert.ToInt32(result["Multiplier"]);
 							Assets = result["Asset"] as string;
 							ForcedWin = true;
+							// The held win is paid now, so it is taken off.
+							StoredWins.Remove(Matches);
 							break;
 						}
 					}

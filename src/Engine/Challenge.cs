@@ -1,0 +1,9 @@
+namespace Engine
+{
+    public class Challenge
+    {
+        public string Type;
+        public double Target;
+        public double Progress;
+    }
+}

@@ -1,0 +1,8 @@
+namespace Engine
+{
+    public class Payout
+    {
+        public string RewardType;
+        public double Amount;
+    }
+}

@@ -1,0 +1,9 @@
+namespace Engine
+{
+    public class Spin
+    {
+        public double BetAmount;
+        public SpinResult Result;
+        public User User;
+    }
+}

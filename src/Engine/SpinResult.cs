@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace Engine
+{
+    public class SpinResult
+    {
+        public List<Winning> Winnings;
+        public List<int> FinalPositions;
+        public List<string> ActiveFeaturesWon;
+    }
+}

@@ -1,0 +1,7 @@
+namespace Engine
+{
+    public class Symbol
+    {
+        public string Name;
+    }
+}

@@ -1,0 +1,7 @@
+namespace Engine
+{
+    public class WeightedSymbol
+    {
+        public Symbol Symbol;
+    }
+}

@@ -1,0 +1,7 @@
+namespace Engine
+{
+    public class Winning
+    {
+        public Payout Payout;
+    }
+}
