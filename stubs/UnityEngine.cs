@@ -23,7 +23,7 @@ namespace UnityEngine
         public static GameObject Instantiate(GameObject original)
         {
             GameObject copy = new GameObject(original.name);
-            foreach (Component component in original.components.Skip(1))
+            foreach (Component component in original.components.Where(component => !(component is Transform)))
             {
                 copy.AddComponent(component.GetType());
             }
