@@ -47,13 +47,13 @@ public class MultiStateFeatureDrop : BasicFeatureUI{
 
 	IEnumerator DoSpinVFX()
 	{
-		GameObject spinVFXInstnace = Util.InstantiateOnParent(spinVFX, spinParent);
-		spinVFXInstnace.transform.localPosition = spinVFX.transform.position;
+		GameObject spinVFXInstance = Util.InstantiateOnParent(spinVFX, spinParent);
+		spinVFXInstance.transform.localPosition = spinVFX.transform.position;
 		
 		hoverVFX.SetActive(false);
 		yield return new WaitForSeconds(VFXDuration);
 
-		Destroy(spinVFXInstnace);
+		Destroy(spinVFXInstance);
 		hoverVFX.SetActive(true);
 	}
 }
