@@ -51,7 +51,7 @@ using System.Linq;
 		int MatchCounter = 0;
 		List<Vector2> FinalWatermarks = new List<Vector2>();
 		List<int> StoredWins = new List<int>();
-		string Assets;
+		string Asset;
 		bool ForcedWin = false;
 		bool ForcedLose = false;
         
@@ -126,7 +126,7 @@ using System.Linq;
             }
 
             // award effect
-            GameObject winCelebration = Util.InstantiateOnParent(WatermarkWinCelebration[Assets], view.gameObject.transform);
+            GameObject winCelebration = Util.InstantiateOnParent(WatermarkWinCelebration[Asset], view.gameObject.transform);
             winCelebration.transform.localPosition = new Vector3(0, 0, 0);
             winCelebration.transform.localScale = new Vector3(1, 1, 1);
             CreditAmountTarget ca = winCelebration.GetComponent<CreditAmountTarget>();
@@ -215,7 +215,7 @@ using System.Linq;
 			Tease = false;
 			Matches = 0;
 			Multiplier = 0;
-			Assets = "";
+			Asset = "";
 			MatchCounter = 0;
             FinalWatermarks = new List<Vector2>();
 			ForcedLose = false;
@@ -250,7 +250,7 @@ using System.Linq;
                     if (randomNumber < weight) {
 						Matches = Convert.ToInt32(result["Matches"]);
 						Multiplier = Convert.ToInt32(result["Multiplier"]);
-						Assets = result["Asset"] as string;
+						Asset = result["Asset"] as string;
 						break;
                     }
 					randomNumber -= weight;
@@ -262,7 +262,7 @@ using System.Linq;
 					StoredWins.Add(Matches);
 					Matches = 0;
 					Multiplier = 0;
-					Assets = "";
+					Asset = "";
 				}
 			}
 			// if this is a lose situation, decide if a forced win or a tease should occur
@@ -279,7 +279,7 @@ using System.Linq;
 						// count to find its payout and asset.
 						if (Convert.ToInt32(result["Matches"]) == Matches) {
 							Multiplier = Convert.ToInt32(result["Multiplier"]);
-							Assets = result["Asset"] as string;
+							Asset = result["Asset"] as string;
 							ForcedWin = true;
 							// The held win is paid now, so it is taken off.
 							StoredWins.Remove(Matches);
