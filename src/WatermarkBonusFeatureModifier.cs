@@ -272,7 +272,7 @@ using System.Linq;
 
 				if (forcedMatches != 0) {
 					Hit = true;
-					Matches = StoredWins.FirstOrDefault(x => { return x <= nonBlankSymbols.Count; });
+					Matches = forcedMatches;
 					
 					foreach (Dictionary<string, object> result in Results) {
 						// The held win is mapped back to the first result with the same match
