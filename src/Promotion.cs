@@ -3,9 +3,8 @@ using Engine;
 
 public class Promotion {
 	public Promotion(Dictionary<string, object> promoConfig, Dictionary<string, object> parentConfig) {
-		List<Modifier> modifiers = 
+		Modifiers = 
 			promoConfig.ContainsKey("Modifiers") ? Modifier.ParseModifiers(promoConfig["Modifiers"] as List<object>, parentConfig) : new List<Modifier>();
-		this.Modifiers = modifiers;
 	}
 
 	public Promotion() {
